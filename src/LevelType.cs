@@ -1,0 +1,8 @@
+public enum LevelType
+{
+    /// <summary>
+    /// Normal levels versus Reward levels.
+    /// </summary>
+    Normal,
+    Reward
+}

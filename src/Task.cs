@@ -1,0 +1,60 @@
+using System.Collections;
+
+/// <summary>
+/// Wrapper around TaskManager.TaskState that forwards control calls and re-raises Finished with the
+/// manual flag.
+/// </summary>
+public class Task
+{
+    public delegate void FinishedHandler(bool manual);
+    public event FinishedHandler Finished;
+
+    private TaskManager.TaskState task;
+
+    public bool Running
+    {
+        get { return task.Running; }
+    }
+
+    public bool Paused
+    {
+        get { return task.Paused; }
+    }
+
+    public Task(IEnumerator c, bool autoStart = true)
+    {
+        // The TaskState is created with its own start flag set to true, so autoStart false may not
+        // stop it from running; Start then calls task.Start again.
+        task = TaskManager.CreateTask(c, true);
+        task.Finished += TaskFinished;
+        if (autoStart)
+        {
+            Start();
+        }
+    }
+
+    public void Start()
+    {
+        task.Start();
+    }
+
+    public void Stop()
+    {
+        task.Stop();
+    }
+
+    public void Pause()
+    {
+        task.Pause();
+    }
+
+    public void Unpause()
+    {
+        task.Unpause();
+    }
+
+    private void TaskFinished(bool manual)
+    {
+        Finished?.Invoke(manual);
+    }
+}

@@ -1,0 +1,7 @@
+public enum TipType
+{
+    /// <summary>
+    /// Tip kinds; Gold is the only one defined.
+    /// </summary>
+    Gold
+}

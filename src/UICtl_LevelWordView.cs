@@ -1,0 +1,9 @@
+using UI;
+
+/// <summary>
+///  关卡匹配视图
+/// </summary>
+public class UICtl_LevelWordView : UIControllerBase<UILevelWordView>
+{
+   
+}
