@@ -17,4 +17,21 @@ public class ActorManager : SingleBase<ActorManager>
         actor.OnInit(userInfo);
         return actor;
     }
+
+    public void Register(ActorComponent actor)
+    {
+        if (!dicActor.ContainsKey(actor.ActorType))
+        {
+            dicActor[actor.ActorType] = new List<ActorComponent>();
+        }
+        dicActor[actor.ActorType].Add(actor);
+    }
+
+    public void UnRegister(ActorComponent actor)
+    {
+        if (dicActor.ContainsKey(actor.ActorType))
+        {
+            dicActor[actor.ActorType].Remove(actor);
+        }
+    }
 }

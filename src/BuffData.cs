@@ -58,8 +58,8 @@ public class BuffData
         }
 
         DoBuff();
-        // Only Duration buffs release themselves; others stay until released elsewhere.
-        if (this.BuffTemp.BuffReleaseType == BuffReleaseType.Duration)
+        // Only Time buffs release themselves; others stay until released elsewhere.
+        if (this.BuffTemp.BuffReleaseType == BuffReleaseType.Time)
         {
             time = 0;
             while (time < BuffTemp.Duration)

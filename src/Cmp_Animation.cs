@@ -60,10 +60,10 @@ public class Cmp_Animation : ComponentBase<Cmp_Animation>
 
     private void Update()
     {
-        if (SingletonMono<GameManager>.Instance.GameState == GameState.WaitStart)
+        if (SingletonMono<GameManager>.Instance.GameState == GameState.Ready)
         {
             // time and randomTime both start at 0, so the first waiting frame plays an idle at
-            // once. The timer only advances during WaitStart.
+            // once. The timer only advances during Ready.
             if (time >= randomTime)
             {
                 OnRandomIdle();
@@ -93,7 +93,7 @@ public class Cmp_Animation : ComponentBase<Cmp_Animation>
     /// </summary>
     private async void Wait()
     {
-        await Task.Delay(300);
+        await System.Threading.Tasks.Task.Delay(300);
         SetAnimationVariable(AnimationVariable.IdleIndex, -1);
     }
 }

@@ -25,7 +25,7 @@ public class DataModuleManger : SingleBase<DataModuleManger>
     /// Loads one .bytes asset per LocalBean subclass, named after the type, then registers every
     /// module.
     /// </summary>
-    public async Task RegisterDataModule()
+    public async System.Threading.Tasks.Task RegisterDataModule()
     {
         //加载二进制
         localModelManager = new LocalModelManager();

@@ -1,4 +1,3 @@
-using BaseClass;
 using System;
 using UnityEngine;
 

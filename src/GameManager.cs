@@ -3,9 +3,7 @@ using System.Collections;
 using System.Threading.Tasks;
 using Cinemachine;
 using DG.Tweening;
-using UI;
 using UnityEngine;
-using Unity;
 
 /// <summary>
 /// Central singleton that drives the run: match, level loading, play, result and revive, plus
@@ -96,7 +94,7 @@ public class GameManager : SingletonMono<GameManager>
       
         SoundManager.getInstance.Init();
         SoundManager.getInstance.PlaySound(SoundName.BGM,true);
-        UIManager.getInstance.DoOpen<UI.UIMainView>();
+        UIManager.getInstance.DoOpen<UIMainView>();
     }
     
     #endregion
@@ -125,7 +123,7 @@ public class GameManager : SingletonMono<GameManager>
     /// <summary>
     /// 开始关卡
     /// </summary>
-    public async Task StartGame_Level()
+    public async System.Threading.Tasks.Task StartGame_Level()
     {
         // State goes to Ready before the old level is released, so listeners see Ready while the
         // previous level still exists.
@@ -149,7 +147,7 @@ public class GameManager : SingletonMono<GameManager>
 
     public void StartGame()
     {
-        UIManager.getInstance.DoOpen<UI.UIPlayView>();
+        UIManager.getInstance.DoOpen<UIPlayView>();
         ChangeGameState(GameState.Gameing);
     }
 
@@ -164,8 +162,8 @@ public class GameManager : SingletonMono<GameManager>
             LevelManager.Instance.SetInputWordCount(LevelManager.Instance.CurLevelItem.LevelRunway.GetNoFillCount,true);
         }
 
-        UIManager.getInstance.DoClose<UI.UIResultVIew>();
-        UIManager.getInstance.DoOpen<UI.UIPlayView>();
+        UIManager.getInstance.DoClose<UIResultVIew>();
+        UIManager.getInstance.DoOpen<UIPlayView>();
 
         ChangeGameState(GameState.Gameing);
     }
@@ -213,7 +211,7 @@ public class GameManager : SingletonMono<GameManager>
         yield return GameConfig.WaitForSeconds_One;
         yield return GameConfig.WaitForSeconds_One;
 
-        yield return UIManager.getInstance.DoOpen<UI.UIResultVIew>();
+        yield return UIManager.getInstance.DoOpen<UIResultVIew>();
         
         // Once the result view is open the actor is reset to idle at its reset position, ready for
         // a revive.
@@ -256,7 +254,7 @@ public class GameManager : SingletonMono<GameManager>
                 StartGame();
             });
                 
-            UIManager.getInstance.DoClose<UI.UIMainView>();
+            UIManager.getInstance.DoClose<UIMainView>();
         }
         else
         {
@@ -320,7 +318,7 @@ public class GameManager : SingletonMono<GameManager>
         UIItemWords itemWords = UIManager.getInstance.GetView<UIPlayView>().FindItem(nearObs.GetNotFillWord());
         ItemProp itemProp = UIManager.getInstance.GetView<UIPlayView>().GetItemProp(1);
         
-        var effect = await PoolManager.Spawn<Transform>("TipFlyEffect","Effect/");
+        var effect = await PoolManager.Spawn<Transform>("TipFlyEffect","Effect/", Vector3.zero);
         effect.transform.position = itemProp.transform.position;
         effect.transform.DOMove(itemWords.transform.position, 0.5f).OnComplete(()=> OnTipFlyEnd(effect, itemWords));
         SoundManager.getInstance.PlaySound(SoundName.TipProp);

@@ -30,13 +30,13 @@ public class LevelItem : LevelItemBase
     /// <summary>
     /// The actor loads before the runway, and the runway then sets the input word count.
     /// </summary>
-    public async Task Init()
+    public async System.Threading.Tasks.Task Init()
     {
        await LoadActor();
         await LoadRunway();
     }
 
-    public async Task LoadRunway()
+    public async System.Threading.Tasks.Task LoadRunway()
     {
         LevelRunway = await ResourcesManager.Instantiate<LevelRunway>(LevelManager.Instance.CurLevelData.DataTemp.RunwayPrefab,"Prefab/Level/LevelRunway/", transform);
         LevelRunway.Init();
@@ -48,7 +48,7 @@ public class LevelItem : LevelItemBase
     /// <summary>
     /// 加载
     /// </summary>
-    public async Task LoadActor()
+    public async System.Threading.Tasks.Task LoadActor()
     {
         // Uses the first room user, so Room must be set with at least one user before this runs.
         UserData = GameManager.Instance.Room.ListUser[0];

@@ -23,7 +23,7 @@ public class MatchManager
         {
             return;
         }
-        matchingTask = new TaskManager.TaskState(Matching());
+        matchingTask = TaskManager.CreateTask(Matching());
     }
 
     public void StopMatch()

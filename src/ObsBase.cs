@@ -81,7 +81,7 @@ public abstract class ObsBase : MonoBehaviour
 
         //皮肤
         obsSkinId = UnityEngine.Random.Range(3, 8);
-        Texture texture = await ResourcesManager.Load<Texture>($"Obs_{obsSkinId}_1", "Texture/Obs/");
+        Texture texture = await ResourcesManager.Load<Texture>($"Obs_{obsSkinId}_1", "Texture/Obs/", GameConfig.fileExtPng);
         _meshRenderer.material.mainTexture = texture;
     }
 
@@ -172,7 +172,7 @@ public abstract class ObsBase : MonoBehaviour
     /// </summary>
     private async void ChangeObs()
     {
-        Texture texture = await ResourcesManager.Load<Texture>($"Obs_{obsSkinId}_2", "Texture/Obs/");
+        Texture texture = await ResourcesManager.Load<Texture>($"Obs_{obsSkinId}_2", "Texture/Obs/", GameConfig.fileExtPng);
         _meshRenderer.material.mainTexture = texture;
     }
 

@@ -38,7 +38,7 @@ public class PlayerInfo
     public static PlayerInfo Init()
     {
         PlayerInfo Model = null;
-        string json = PlayerPrefsTools.GetData<string>("PlayerInfoDataJson", "");
+        string json = PlayerPrefsTools.GetData("PlayerInfoDataJson", "");
         if (string.IsNullOrEmpty(json))
         {
             Model = new PlayerInfo();

@@ -23,4 +23,9 @@ public class SingleBase<T> where T : new()
             return instance;
         }
     }
+
+    /// <summary>
+    /// Not called by getInstance; callers decide when to initialise.
+    /// </summary>
+    public virtual void Init(){ }
 }

@@ -18,7 +18,7 @@ public class TipItem : MonoBehaviour
         lblText.text = text;
         switch (type)
         {
-            case TipType.Tip_Gold:
+            case TipType.Gold:
                 UnityEngine.U2D.SpriteAtlas atlasGameIcon = await ResourcesManager.GetSpriteAtlas("Atlas_GameIcon");
                 picIcon.sprite = atlasGameIcon.GetSprite("gold");
                 break;

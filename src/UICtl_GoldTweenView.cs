@@ -1,5 +1,3 @@
-using UI;
-
 /// <summary>
 /// Controller for the gold tween view, with no logic of its own.
 /// </summary>

@@ -1,5 +1,3 @@
-using UI;
-
 /// <summary>
 ///  关卡匹配视图
 /// </summary>

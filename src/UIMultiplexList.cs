@@ -18,7 +18,7 @@ public class UIMultiplexList<Item, Data> : UIMultiplexListBase where Item : UIMu
     /// <summary>
     /// An empty or null array returns early and leaves current items and data as they were.
     /// </summary>
-    public virtual async Task OnRefreshList(Data[] dataArray)
+    public virtual async System.Threading.Tasks.Task OnRefreshList(Data[] dataArray)
     {
         if (dataArray == null || dataArray.Length == 0)
         {

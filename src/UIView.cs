@@ -159,7 +159,7 @@ public class UIView<V, C> : UIViewBase
         if (DelayCloseTime > 0)
         {
             // Example: 0.5 seconds waits 500 ms; the view stays visible meanwhile.
-            await Task.Delay((int)(DelayCloseTime*1000));
+            await System.Threading.Tasks.Task.Delay((int)(DelayCloseTime*1000));
             OnClose();
         }
         else

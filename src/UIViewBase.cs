@@ -1,13 +1,6 @@
 using System;
 using UnityEngine;
 
-public interface IViewBase
-{
-    void DoShow(bool isShow);
-
-    void DoShow(bool isShow,Action closeCallBackEvent);
-}
-
 public abstract class UIViewBase : UIBase,IViewBase
 {
     /// <summary>
