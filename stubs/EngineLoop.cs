@@ -200,6 +200,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            SynchronizationContext.SetSynchronizationContext(context);
             Time.frameCount++;
             Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
