@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         internal virtual (Vector3 min, Vector3 max) WorldBounds() { var p = transform.position; return (p, p); }
     }
@@ -31,20 +30,17 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Rigidbody : Component
     {
         public float mass = 1f;
         /// <summary>How fast the velocity dies away, per second.</summary>
         public float drag = 3f;
-        public bool isKinematic;
         public Vector3 velocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>A force over one physics step.</summary>
+        public void AddForce(Vector3 force)
         {
-            velocity += mode == ForceMode.Force ? force / mass * Time.fixedDeltaTime
-                : mode == ForceMode.Impulse ? force / mass : force;
+            velocity += force / mass * Time.fixedDeltaTime;
         }
     }
 
@@ -58,7 +54,7 @@ namespace UnityEngine
             var live = EngineLoop.Live.Where(g => g.activeInHierarchy).ToList();
             foreach (var body in live.SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
             {
-                if (body.isKinematic || body.velocity.magnitude < 1e-4f) continue;
+                if (body.velocity.magnitude < 1e-4f) continue;
                 body.transform.position += body.velocity * dt;
                 body.velocity *= Mathf.Max(0, 1 - body.drag * dt);
             }
@@ -166,9 +162,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; Console.WriteLine($"[sound] play {clip?.name}{(loop ? " (loop)" : "")}"); }
-        public void Pause() { isPlaying = false; Console.WriteLine($"[sound] pause {clip?.name}"); }
+        public void Play() { Console.WriteLine($"[sound] play {clip?.name}{(loop ? " (loop)" : "")}"); }
+        public void Pause() { Console.WriteLine($"[sound] pause {clip?.name}"); }
         public void PlayOneShot(AudioClip c) => Console.WriteLine($"[sound] {c?.name}");
     }
 

@@ -11,9 +11,9 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public delegate void TweenCallback<in T>(T value);
-    public enum Ease { Unset, Linear, InBack, OutBack, OutQuad, InOutSine }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum Ease { Linear, InBack, OutQuad }
+    public enum PathType { Linear }
+    public enum PathMode { Full3D }
 
     public class Tween
     {
@@ -32,8 +32,6 @@ namespace DG.Tweening
             {
                 case Ease.Linear: return t;
                 case Ease.InBack: return t * t * (2.70158f * t - 1.70158f);
-                case Ease.OutBack: { float u = t - 1; return 1 + u * u * (2.70158f * u + 1.70158f); }
-                case Ease.InOutSine: return (float)(-(Math.Cos(Math.PI * t) - 1) / 2);
                 default: return 1 - (1 - t) * (1 - t);
             }
         }

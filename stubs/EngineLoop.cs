@@ -202,7 +202,6 @@ namespace UnityEngine
         {
             SynchronizationContext.SetSynchronizationContext(context);
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             context.Drain();
@@ -297,7 +296,6 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime => 0.02f;
@@ -310,7 +308,7 @@ namespace UnityEngine
         /// <summary>The max is excluded.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         /// <summary>The max is included.</summary>
-        public static float Range(float min, float max) => min + (float)(rng.NextDouble() * (max - min));
+        public static float Range(float min, float max) => min + (float)(rng.Next(int.MaxValue) / (double)(int.MaxValue - 1) * (max - min));
     }
 
     public static class Debug

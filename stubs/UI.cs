@@ -45,7 +45,6 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
-        public bool interactable = true;
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 }
@@ -56,7 +55,6 @@ namespace UnityEngine.U2D
     public class SpriteAtlas : Object
     {
         internal readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
-        public int spriteCount => sprites.Count;
         public Sprite GetSprite(string name) => name != null && sprites.TryGetValue(name, out var s) ? s : null;
     }
 }
