@@ -175,7 +175,6 @@ namespace UnityEngine
                 }
                 co.wait = null;
                 co.endOfFrame = false;
-                co.frame = Time.frameCount;
                 switch (top.Current)
                 {
                     case IEnumerator nested: co.stack.Push(nested); continue;
@@ -278,7 +277,6 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
         internal bool done, endOfFrame;
-        internal int frame;
         internal Func<bool> wait;
     }
     public sealed class WaitForSeconds : YieldInstruction

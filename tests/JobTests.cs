@@ -114,7 +114,6 @@ public class JobTests
     {
         var won = Screens(new PlayerSession().Play(WinLevel1.Concat(new[] { "show", "click 继续", "show" }).ToArray()));
         Assert.Equal("40", Label(won[0], "lblGold"));
-        Assert.Contains("[btnResurrection]", won[0] + "[btnResurrection]");
         Assert.DoesNotContain("[btnResurrection]", won[0]);
         Assert.Equal("Lv.2", Label(won[1], "lblLevel"));
         Assert.Equal("40", Label(won[1], "lblGold"));
@@ -124,7 +123,6 @@ public class JobTests
         var prop = new[] { "tip", "speed", "coin" }.ToList().IndexOf(offer.Groups[1].Value);
         var name = new[] { "提示", "加速", "金币翻倍" }[prop];
         Assert.Contains($"[btnClick] {name} {1 + int.Parse(offer.Groups[2].Value)}", video[1]);
-        Assert.Contains("Lv.2", string.Join("", video) + "Lv.2");
 
         var lost = Screens(new PlayerSession().Play("wait 9", "click btnStartGame", "wait 1",
             "click 足", "wait 0.25", "click 足", "wait 0.25", "click 足", "wait 0.25", "click 足", "show",
