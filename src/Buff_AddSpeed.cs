@@ -16,13 +16,20 @@ public class Buff_AddSpeed : BuffBase
         controller.SetMoveSpeed(moveSpeed);
         // Speed is raised before the await, so a release during the spawn still subtracts it.
         effect = await PoolManager.Spawn<Transform>("Jiasu", "Effect/", Vector3.zero, this.controller.transform);
+        // A buff released during the spawn has no data left, so its effect goes straight back.
+        if (buffData == null)
+        {
+            PoolManager.Despawn(effect.gameObject);
+            effect = null;
+            return;
+        }
         effect.transform.localPosition = new Vector3(0, 1.2f, 0.5f);
         SingleBase<SoundManager>.getInstance.PlaySound(SoundName.AddSpeed, false);
     }
 
     protected override void Release()
     {
-        // The effect is null if the release comes before the spawn finishes.
+        // The effect is null if the release comes before the spawn finishes; Do returns it then.
         if (effect != null)
         {
             PoolManager.Despawn(effect.gameObject);

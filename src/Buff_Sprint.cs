@@ -16,6 +16,14 @@ public class Buff_Sprint : BuffBase
         controller.SetMoveSpeed(moveSpeed);
         // The effect is parented to the actor transform, not the controller's transform.
         effect = await PoolManager.Spawn<Transform>("Jiasu", "Effect/", Vector3.zero, controller.ActorComponent.ActorTransform);
+        // A buff released during the spawn has no data left: its effect goes straight back and the
+        // overlay stays hidden.
+        if (buffData == null)
+        {
+            PoolManager.Despawn(effect.gameObject);
+            effect = null;
+            return;
+        }
         effect.transform.localPosition = new Vector3(0, 1.2f, 0.5f);
         SingleBase<SoundManager>.getInstance.PlaySound(SoundName.AddSpeed, false);
         SingleBase<UIManager>.getInstance.GetView<UIPlayView>().ShowSprintEffect(true);

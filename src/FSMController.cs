@@ -46,8 +46,8 @@ public class FSMController
 
         LastState = CurState;
         CurState = state;
-        // States are shared singletons; handlers are added on every enter and removed only on the
-        // Exit behavior event.
+        // States are shared singletons; handlers are added on every enter and removed only on this
+        // actor's Exit behavior event.
         state.ActionOnExecuteBehavior += StateOnActionOnExecuteBehavior;
         state.ActionOnBehaviorStateChange += StateOnActionOnBehaviorStateChange;
 
@@ -59,6 +59,11 @@ public class FSMController
 
     private void StateOnActionOnBehaviorStateChange(ActorBehavior behavior, BehaviorState state)
     {
+        // The state is shared, so events it raises for another actor are ignored.
+        if (CurState.FsmActor != _fsmActor)
+        {
+            return;
+        }
         _behaviorState = state;
         switch (state)
         {
@@ -111,8 +116,8 @@ public class FSMController
     public void Release()
     {
         // If the last state already raised Exit its handlers are gone, so they are detached only
-        // otherwise.
-        if (_behaviorState != BehaviorState.Exit)
+        // otherwise, and only when a state was ever entered.
+        if (_behaviorState != BehaviorState.Exit && CurState != null)
         {
             CurState.ActionOnBehaviorStateChange -= StateOnActionOnBehaviorStateChange;
             CurState.ActionOnExecuteBehavior -= StateOnActionOnExecuteBehavior;

@@ -103,8 +103,8 @@ public class GameManager : SingletonMono<GameManager>
 
     public void StartGame_Match()
     {
-        // The handler is added on every call and never removed, so repeated matches stack
-        // duplicate subscriptions.
+        // Removed before it is added, so repeated matches keep one subscription.
+        EventManager.ActionOnMatchResult -= EventManagerOnActionOnMatchResult;
         EventManager.ActionOnMatchResult += EventManagerOnActionOnMatchResult;
         MatchManager.StartMatch();
     }

@@ -2,6 +2,7 @@ using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -178,14 +179,20 @@ public static class GameTool
             if (www.isDone && www.downloadHandler != null)
             {
                 // The first two characters of the response are skipped and the rest is parsed as
-                // milliseconds since the Unix epoch. Convert throws if the text is not numeric.
-                string strTime = www.downloadHandler.text.Substring(2);
+                // milliseconds since the Unix epoch. Text that is too short or not numeric fails
+                // like a network error.
+                string strTime = www.downloadHandler.text;
+                if (strTime.Length < 2 || !double.TryParse(strTime.Substring(2), NumberStyles.Float, CultureInfo.InvariantCulture, out double milliseconds))
+                {
+                    callBack?.Invoke(false, DateTime.Now);
+                    yield break;
+                }
                 DateTime nowTime = DateTime.MinValue;
-                nowTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(strTime));
+                nowTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(milliseconds);
 
-                // Shifts the local-converted epoch back 8 hours, then applies the device's
-                // local-to-UTC offset.
-                DateTime returnTime = nowTime.AddHours(-8);
+                // Converts the local-converted epoch to UTC, then applies the device's
+                // UTC-to-local offset, which gives the device's local time.
+                DateTime returnTime = nowTime.ToUniversalTime();
                 DateTime utc = DateTime.UtcNow;
                 DateTime now = DateTime.Now;
                 TimeSpan t = utc - now;
@@ -335,7 +342,6 @@ public static class GameTool
             {
                 return true;
             }
-            break;
         }
         return false;
     }
@@ -343,11 +349,11 @@ public static class GameTool
 
     public static string Vector3ToString(this Vector3 from)
     {
-        // Rounded to two decimals. ToString uses the current culture, so a comma decimal separator
-        // would break StringToVector3's comma split.
-        string x = ((float)Math.Round(from.x, 2)).ToString();
-        string y = ((float)Math.Round(from.y, 2)).ToString();
-        string z = ((float)Math.Round(from.z, 2)).ToString();
+        // Rounded to two decimals and written with a point, so StringToVector3's comma split holds
+        // under any culture.
+        string x = ((float)Math.Round(from.x, 2)).ToString(CultureInfo.InvariantCulture);
+        string y = ((float)Math.Round(from.y, 2)).ToString(CultureInfo.InvariantCulture);
+        string z = ((float)Math.Round(from.z, 2)).ToString(CultureInfo.InvariantCulture);
 
         return string.Format("{0},{1},{2}", x, y, z);
     }
@@ -355,7 +361,7 @@ public static class GameTool
     public static Vector3 StringToVector3(this string from)
     {
         string[] strings = from.Split(new char[] { ',' });
-        return new Vector3(float.Parse(strings[0]), float.Parse(strings[1]), float.Parse(strings[2]));
+        return new Vector3(float.Parse(strings[0], CultureInfo.InvariantCulture), float.Parse(strings[1], CultureInfo.InvariantCulture), float.Parse(strings[2], CultureInfo.InvariantCulture));
     }
 
     public static string PointNameFirst(this string pointName, bool isLevel)
@@ -406,10 +412,9 @@ public static class GameTool
         dic = new Dictionary<int, int>();
         int id = 0;
         int count = 0;
-        // Both strings are split on ',' regardless of sepKey and sepValue. If the value list is
-        // shorter than the key list, the index throws.
-        string[] datasKey = infoKey.Split(',');
-        string[] datasValue = infoValue.Split(',');
+        // If the value list is shorter than the key list, the index throws.
+        string[] datasKey = infoKey.Split(sepKey);
+        string[] datasValue = infoValue.Split(sepValue);
         for (int i = 0; i < datasKey.Length; i++)
         {
             if (!string.IsNullOrEmpty(datasKey[i]))
@@ -506,8 +511,9 @@ public static class GameTool
 
     /// <summary>
     /// 获得类中的所有字段（会获得所有的字段,存到listInfo中）
+    /// A null listInfo gets a new dictionary, which is returned.
     /// </summary>
-    public static void GetAllFieldInfo(Type type, Dictionary<string, System.Reflection.FieldInfo> listInfo)
+    public static Dictionary<string, System.Reflection.FieldInfo> GetAllFieldInfo(Type type, Dictionary<string, System.Reflection.FieldInfo> listInfo)
     {
         if (listInfo == null)
         {
@@ -519,6 +525,7 @@ public static class GameTool
         }
         if (type.BaseType != null)
             GetAllFieldInfo(type.BaseType, listInfo);
+        return listInfo;
     }
 
     /// <summary>

@@ -5,6 +5,10 @@ public interface IState
 {
     ActorBehavior ActorBehavior { get; }
     /// <summary>
+    /// The actor whose enter, execute or exit the state is running.
+    /// </summary>
+    IFSM_Actor FsmActor { get; }
+    /// <summary>
     /// isLoop defaults to true and time to 0 when a caller passes neither.
     /// </summary>
     void OnEnter(IFSM_Actor fsmActor, bool isLoop = true, float time = 0);

@@ -38,6 +38,11 @@ public class ItemProp : UIItemBase
         // this button.
         EventManager.ActionOnResNumChanged += EventManagerOnActionOnResNumChanged;
     }
+
+    private void OnDestroy()
+    {
+        EventManager.ActionOnResNumChanged -= EventManagerOnActionOnResNumChanged;
+    }
 	
 	
 	public void RefreshNum()

@@ -80,8 +80,9 @@ public class LorbetraSdkUtil : MonoBehaviour
         }
         catch (Exception e)
         {
-            // Failures are only logged and the callback is left registered without being invoked.
+            // Failures are logged and answered as a failed ad.
             Debug.LogError("Unity-ShowAD:" + e);
+            callback?.Invoke(false);
         }
 
     }

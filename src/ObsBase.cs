@@ -279,7 +279,8 @@ public abstract class ObsBase : MonoBehaviour
         {
             PoolManager.Despawn(listFillWordItem[i].gameObject);
         }
-
+        listWordItem.Clear();
+        listFillWordItem.Clear();
     }
 
     /// <summary>

@@ -346,10 +346,10 @@ public class PlayerInfo
 /// </summary>
 public class UserInfo : IUser
 {
-    public int Id { get; private set; }
-    public string Name { get; private set; }
+    [JsonProperty] public int Id { get; private set; }
+    [JsonProperty] public string Name { get; private set; }
 
-    public int Level { get; private set; }
+    [JsonProperty] public int Level { get; private set; }
 
     public UserInfo()
     {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -31,9 +32,8 @@ public static class PlayerPrefsTools
 
     public static void SetData(string key, double value)
     {
-        // Uses the current culture, so a value written under one locale may fail to parse under
-        // another and read back as 0.
-        PlayerPrefs.SetString(key, value.ToString());
+        // Written with the invariant culture, so it reads back under any locale.
+        PlayerPrefs.SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ public static class PlayerPrefsTools
         {
             double value = 0;
             // An unparsable stored string returns 0, not defValue.
-            double.TryParse(PlayerPrefs.GetString(key), out value);
+            double.TryParse(PlayerPrefs.GetString(key), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
             return value;
         }
         return defValue;

@@ -143,6 +143,12 @@ public static class PoolManager
             temp.AddRange(list);
             foreach (PoolItem item in temp)
             {
+                // An item destroyed with its scene is only dropped from the in-use list.
+                if (item == null)
+                {
+                    list.Remove(item);
+                    continue;
+                }
                 PoolManager.Despawn(item.gameObject);
             }
 

@@ -76,11 +76,11 @@ public class PopupBoxManager : SingleBase<PopupBoxManager>
 
     private void ClosePopupBox(PopupBoxType type)
     {
-        // Cleared before the close animation, but the next box opens only from the close callback.
-        isPopupOpen = false;
-        // Chains the queue: the next request is shown after this box finishes closing.
+        // Chains the queue: the flag clears and the next request is shown after this box finishes
+        // closing.
         Action callBack = delegate
         {
+            isPopupOpen = false;
             ShowPopupBox();
         };
 

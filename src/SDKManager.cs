@@ -12,12 +12,10 @@ public static class SDKManager
     }
 
     /// <summary>
-    /// Logs a click here and again inside ShowVideo, so an interstitial records two click events
-    /// per call.
+    /// ShowVideo logs the click.
     /// </summary>
     public static void ShowInsertVideo()
     {
-        OnAdLogEvent(ADTrigger.InsertVideo, ADEvent.Click);
         ShowVideo(ADTrigger.InsertVideo);
     }
 

@@ -44,11 +44,13 @@ public class SceneManager : SingletonMono<SceneManager>
     }
     private void OnComplete()
     {
-        // The flag is cleared before the callback so the callback can start another scene load.
+        // The flag and callbacks are cleared before the result callback, so it can start another
+        // scene load. The result is whether the scene loaded.
         isLoading = false;
-        this._ResultEvent?.Invoke(true);
+        System.Action<bool> resultEvent = _ResultEvent;
         _ProgressEvent = null;
         _ResultEvent = null;
+        resultEvent?.Invoke(loading.Status == AsyncOperationStatus.Succeeded);
     }
 
 }

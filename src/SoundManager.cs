@@ -91,7 +91,8 @@ public class SoundManager : SingleBase<SoundManager>
         if (IsSound)
         {
             AudioClip clip = await ResourcesManager.GetAudioClip(soundName);
-            if (clip == null) return;
+            // Sound may have been turned off while the clip loaded.
+            if (clip == null || !IsSound) return;
             if (isBgm)
             {
                 if (musicSource == null)

@@ -27,6 +27,8 @@ public abstract class StateBase<T> : IState where T : StateBase<T>, new()
 
     protected FSM_Actor _fsmActor;
 
+    public IFSM_Actor FsmActor => _fsmActor;
+
     private static T _instance;
 
     protected bool isTriggerExecuteEvent = false;
@@ -61,8 +63,10 @@ public abstract class StateBase<T> : IState where T : StateBase<T>, new()
             {
                 if (ActorBehavior == ActorBehavior.Die)
                 {
-                    // Die only raises Exit and stays current, so the actor holds its death pose.
+                    // Die only raises Exit, once, and stays current as a loop, so the actor holds its
+                    // death pose.
                     OnExit(fsmActor);
+                    fsmActor.SetStateParams(true, fsmActor.EnterTime, fsmActor.ExitTime);
                 }
                 else
                 {
@@ -76,6 +80,7 @@ public abstract class StateBase<T> : IState where T : StateBase<T>, new()
 
     public virtual void OnExit(IFSM_Actor fsmActor)
     {
+        _fsmActor = (FSM_Actor)fsmActor;
         ActionOnBehaviorStateChange?.Invoke(ActorBehavior, BehaviorState.Exit);
     }
 

@@ -23,9 +23,8 @@ public class Task
 
     public Task(IEnumerator c, bool autoStart = true)
     {
-        // The TaskState is created with its own start flag set to true, so autoStart false may not
-        // stop it from running; Start then calls task.Start again.
-        task = TaskManager.CreateTask(c, true);
+        // The TaskState is created unstarted, so it runs once, from Start.
+        task = TaskManager.CreateTask(c, false);
         task.Finished += TaskFinished;
         if (autoStart)
         {

@@ -28,10 +28,12 @@ public class UIAnimationTools : MonoBehaviour
 
     protected void OnEnable()
     {
-        // Each enable adds handlers again without removing them, so repeat enables repeat calls.
+        // Handlers from an earlier enable are removed first, so each state calls them once.
         var states=_animator.GetBehaviours<UIStateBehaviorEvent>();
         for (int i=0;i < states.Length;i++)
         {
+            states[i].EnterEvent -= OnStateEnterEvent;
+            states[i].ExitEvent -= OnStateExitEvent;
             states[i].EnterEvent += OnStateEnterEvent;
             states[i].ExitEvent += OnStateExitEvent;
         }

@@ -20,8 +20,14 @@ public class UICtl_PlayView : UIControllerBase<UIPlayView>
     {
         base.OnViewInitEvent();
         // Subscribed once at view init, so every gold change during play starts a coin-fly
-        // animation.
+        // animation, until the view is destroyed.
         EventManager.ActionOnGameGoldChange += this.EventManagerOnActionOnGameGoldChange;
+    }
+
+    protected override void OnViewDestroyEvent()
+    {
+        base.OnViewDestroyEvent();
+        EventManager.ActionOnGameGoldChange -= this.EventManagerOnActionOnGameGoldChange;
     }
 
     protected override void OnViewOpenEvent()

@@ -64,7 +64,7 @@ public class UIGoldTweenView : UIView<UIGoldTweenView, UICtl_GoldTweenView>
         viewCallBack = null;
         for (int i = 0; i < _multiplexList.ListItem.Count; i++)
         {
-            _multiplexList.ListItem[i].DOKill();
+            _multiplexList.ListItem[i].transform.DOKill();
         }
     }
 
@@ -119,7 +119,7 @@ public class UIGoldTweenView : UIView<UIGoldTweenView, UICtl_GoldTweenView>
         // The control point sits halfway along the line, moved 2 units left, which bends the path.
         paths[1] = direction * (distance  * 0.5f) + startPos + Vector3.left*2;
 
-        float _maxNumber = 10f;
+        float _maxNumber = _Smooth;
 
         List<Vector3> points = new List<Vector3>();
         //贝塞尔飘动计算

@@ -22,6 +22,11 @@ public class UIItemSkin : UIMultiplexItemBase<SkinDataItem>
         EventManager.ActionOnUnlockSkin += EventManagerOnActionOnUnlockSkin;
     }
 
+    private void OnDestroy()
+    {
+        EventManager.ActionOnUnlockSkin -= EventManagerOnActionOnUnlockSkin;
+    }
+
     private void EventManagerOnActionOnUnlockSkin(int skinId)
     {
         // Ignores unlocks for other skins; the lock icon is re-read from the player's owned skins.

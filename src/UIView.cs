@@ -158,8 +158,14 @@ public class UIView<V, C> : UIViewBase
     {
         if (DelayCloseTime > 0)
         {
-            // Example: 0.5 seconds waits 500 ms; the view stays visible meanwhile.
+            // Example: 0.5 seconds waits 500 ms; the view stays visible meanwhile. A view reopened or
+            // destroyed during the wait is left as it is.
+            IsOpen = false;
             await System.Threading.Tasks.Task.Delay((int)(DelayCloseTime*1000));
+            if (IsOpen || this == null)
+            {
+                return;
+            }
             OnClose();
         }
         else

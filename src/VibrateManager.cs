@@ -12,10 +12,12 @@ public class VibrateManager : MonoBehaviour
     /// <param name="t">持续时间</param>
     public static void Vibrate(long t = 100)
     {
-        AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaClass VibrationTool = new AndroidJavaClass("com.tool.VibrationTool");
-        VibrationTool.CallStatic("Vibrate", currentActivity, t);
+        using (AndroidJavaClass UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        using (AndroidJavaClass VibrationTool = new AndroidJavaClass("com.tool.VibrationTool"))
+        {
+            VibrationTool.CallStatic("Vibrate", currentActivity, t);
+        }
     }
 
     /// <summary>

@@ -15,7 +15,10 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public T Result => source.Task.IsCompletedSuccessfully ? source.Task.Result : default;
         public bool IsDone => source.Task.IsCompleted;
         public float PercentComplete => IsDone ? 1f : 0f;
+        public AsyncOperationStatus Status => source.Task.IsCompletedSuccessfully ? AsyncOperationStatus.Succeeded : IsDone ? AsyncOperationStatus.Failed : AsyncOperationStatus.None;
     }
+
+    public enum AsyncOperationStatus { None, Succeeded, Failed }
 }
 
 namespace UnityEngine.ResourceManagement.ResourceProviders

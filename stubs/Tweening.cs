@@ -76,7 +76,7 @@ namespace DG.Tweening
 
         public static int Kill(object target)
         {
-            var hit = running.Where(t => Equals(t.target, target) || target is Component c && Equals(t.target, c.transform)).ToList();
+            var hit = running.Where(t => Equals(t.target, target)).ToList();
             hit.ForEach(t => { t.killed = true; running.Remove(t); });
             return hit.Count;
         }
@@ -164,7 +164,7 @@ namespace DG.Tweening
             return tween;
         }
 
-        public static int DOKill(this Component c) => DOTween.Kill(c.transform);
+        public static int DOKill(this Component c) => DOTween.Kill(c);
     }
 
     /// <summary>A tween set up in the prefab; DORestart replays it from the start.</summary>

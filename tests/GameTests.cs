@@ -134,7 +134,9 @@ public class GameTests
         PlayerPrefs.SetString("PlayerInfoDataJson", "");
         Game.PlayerInfo.AddRes(PropType.Currency, 1, 7);
         EngineLoop.Broadcast("OnApplicationPause", true);
-        Assert.Equal(Game.PlayerInfo.GetResNum(PropType.Currency, 1), PlayerInfo.Init().GetResNum(PropType.Currency, 1));
+        var restored = PlayerInfo.Init();
+        Assert.Equal(Game.PlayerInfo.GetResNum(PropType.Currency, 1), restored.GetResNum(PropType.Currency, 1));
+        Assert.Equal((10001, "默认名字"), (restored.UserInfo.Id, restored.UserInfo.Name));
     }
 
     [Fact]
@@ -179,9 +181,15 @@ public class GameTests
         Nearest.OnTrigger(controller);
         Assert.Equal(GameState.Gameing, Game.GameState);
         Assert.Equal(ActorBehavior.HitBack, Runner.GetActorComponent<FSM_Actor>().FsmController.ActorBehavior);
+        int exits = 0;
+        Action<ActorBehavior, BehaviorState> onDie = (behavior, state) => exits += state == BehaviorState.Exit ? 1 : 0;
+        DieState.Instance.ActionOnBehaviorStateChange += onDie;
         Nearest.OnTrigger(controller);
         Assert.Equal(GameState.Result, Game.GameState);
         Assert.False(Game.IsLevelComplete);
+        EngineLoop.Run(3f);
+        DieState.Instance.ActionOnBehaviorStateChange -= onDie;
+        Assert.Equal(1, exits);
     }
 
     [Fact]
@@ -205,11 +213,17 @@ public class GameTests
         var data = Levels.CurLevelItem.UserData;
         var obs = Nearest;
         int gold = obs.ObsDataItem.DataTemp.AddGold;
+        data.AddGold(obs);
+        EngineLoop.Run(0.5f);
         Game.PlayerInfo.AddRes(PropType.Item, 3, 1);
         Game.UsePropItem(3, Runner, Runner);
         int before = data.Gold;
         data.AddGold(obs);
         Assert.Equal(2 * gold, data.Gold - before);
+        // The first burst's coins still in the air stop; none lands again at the second's value.
+        EngineLoop.Run(1.5f);
+        int shown = int.Parse(Regex.Match(Host.Show(), @"lblAddGold: (\d+)").Groups[1].Value);
+        Assert.InRange(shown, 2 * gold, data.Gold);
 
         EngineLoop.Run(10.5f);
         Assert.False(Runner.GetActorComponent<ActorBuff>().IsHasBuff(BuffType.AddIncome));

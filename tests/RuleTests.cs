@@ -61,6 +61,8 @@ public class RuleTests
         Assert.Equal(new Dictionary<int, int> { { 1, 5 }, { 2, 6 }, { 3, 7 } }, dic);
         GameTool.SplitDicInfo("1,,x,4", "2,3,4,5", ',', ',', out dic);
         Assert.Equal(new Dictionary<int, int> { { 1, 2 }, { 4, 5 } }, dic);
+        GameTool.SplitDicInfo("1|2", "5;6", '|', ';', out dic);
+        Assert.Equal(new Dictionary<int, int> { { 1, 5 }, { 2, 6 } }, dic);
     }
 
     [Fact]
