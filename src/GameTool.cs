@@ -187,8 +187,7 @@ public static class GameTool
                     callBack?.Invoke(false, DateTime.Now);
                     yield break;
                 }
-                DateTime nowTime = DateTime.MinValue;
-                nowTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(milliseconds);
+                DateTime nowTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(milliseconds);
 
                 // Converts the local-converted epoch to UTC, then applies the device's
                 // UTC-to-local offset, which gives the device's local time.
@@ -243,12 +242,12 @@ public static class GameTool
         byte br = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
         byte bg = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
         byte bb = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
-        byte cc = byte.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
+        byte ba = byte.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber);
         float r = br / 255f;
         float g = bg / 255f;
         float b = bb / 255f;
-        float t = cc / 255f;
-        return new Color(r, g, b, t);
+        float a = ba / 255f;
+        return new Color(r, g, b, a);
     }
     #endregion
 
@@ -326,19 +325,15 @@ public static class GameTool
     /// </summary>
     public static bool IsVisible(Camera camera, Vector3[] worldPositions)
     {
-        Matrix4x4 matrix1 = camera.cullingMatrix;
+        Matrix4x4 cullingMatrix = camera.cullingMatrix;
         foreach (Vector3 item in worldPositions)
         {
-            Vector4 vector4 = (Vector4)item;
-            vector4.w = 1f;
-            Vector4 vector41 = matrix1 * vector4;
-            bool flag1 = true;
-            flag1 = flag1 && ((double)vector41.w > (double)vector41.x);
-            flag1 = flag1 && (-(double)vector41.w < (double)vector41.x);
-            flag1 = flag1 && ((double)vector41.w > (double)vector41.y);
-            flag1 = flag1 && (-(double)vector41.w < (double)vector41.y);
-            flag1 = flag1 && ((double)vector41.w > (double)vector41.z);
-            if (flag1 && (-(double)vector41.w < (double)vector41.z))
+            Vector4 point = (Vector4)item;
+            point.w = 1f;
+            Vector4 clipPoint = cullingMatrix * point;
+            if (clipPoint.w > clipPoint.x && -clipPoint.w < clipPoint.x &&
+                clipPoint.w > clipPoint.y && -clipPoint.w < clipPoint.y &&
+                clipPoint.w > clipPoint.z && -clipPoint.w < clipPoint.z)
             {
                 return true;
             }
