@@ -19,14 +19,14 @@ public class ActorShow : MonoBehaviour
     /// Skin ids missing from SkinDataModule are ignored. The texture is loaded from Texture/Skin/
     /// with a .png suffix and applied once the async load completes.
     /// </summary>
-    public async void EventManagerOnActionOnSkinChange(int obj)
+    public async void EventManagerOnActionOnSkinChange(int skinId)
     {
-        var skinData = DataModuleManger.GetDataModule<SkinDataModule>().GetData(obj);
+        var skinData = DataModuleManger.GetDataModule<SkinDataModule>().GetData(skinId);
         if (skinData != null)
         {
             var texture = await ResourcesManager.Load<Texture>(skinData.DataTemp.Texture, "Texture/Skin/", ".png");
             SkinnedMeshRenderer.material.mainTexture = texture;
-            SkinMesh.EventManagerOnActionOnSkinChange(obj);
+            SkinMesh.EventManagerOnActionOnSkinChange(skinId);
         }
     }
 

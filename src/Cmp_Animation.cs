@@ -20,19 +20,19 @@ public class Cmp_Animation : ComponentBase<Cmp_Animation>
         ActorComponent.Animator.Play(stateName);
     }
 
-    public void SetAnimationVariable(AnimationVariable variable, float speed)
+    public void SetAnimationVariable(AnimationVariable variable, float value)
     {
-        ActorComponent.Animator.SetFloat(GetAnimationVariableName(variable), speed);
+        ActorComponent.Animator.SetFloat(GetAnimationVariableName(variable), value);
     }
 
-    public void SetAnimationVariable(AnimationVariable variable, bool speed)
+    public void SetAnimationVariable(AnimationVariable variable, bool value)
     {
-        ActorComponent.Animator.SetBool(GetAnimationVariableName(variable), speed);
+        ActorComponent.Animator.SetBool(GetAnimationVariableName(variable), value);
     }
 
-    public void SetAnimationVariable(AnimationVariable variable, int speed)
+    public void SetAnimationVariable(AnimationVariable variable, int value)
     {
-        ActorComponent.Animator.SetInteger(GetAnimationVariableName(variable), speed);
+        ActorComponent.Animator.SetInteger(GetAnimationVariableName(variable), value);
     }
 
     public void SetAnimationVariable(AnimationVariable variable)

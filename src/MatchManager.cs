@@ -56,9 +56,9 @@ public class MatchManager
             // Room ids fall in 10000 to 99998, and the level id is always 1. The local player is
             // added first, so it sits at index 0.
             room = new Room(UnityEngine.Random.Range(10000, 99999), 1);
-            int ROBOT = UnityEngine.Random.Range(1, 6);
+            int robotCount = UnityEngine.Random.Range(1, 6);
             room.AddUser(SingletonMono<GameManager>.Instance.PlayerInfo.UserInfo);
-            for (int i = 0; i < ROBOT; i++)
+            for (int i = 0; i < robotCount; i++)
             {
                 UserInfo userInfo = new UserInfo();
                 room.AddUser(userInfo);

@@ -22,12 +22,12 @@ public class TaskManager : MonoBehaviour
             singleton = go.AddComponent<TaskManager>();
         }
 
-        TaskState coroutinMgr = new TaskState(coroutine);
+        TaskState taskState = new TaskState(coroutine);
 
         // With isAuto false the caller must call Start, which assumes a runner already exists.
-        if (isAuto) coroutinMgr.Start();
+        if (isAuto) taskState.Start();
 
-        return coroutinMgr;
+        return taskState;
     }
 
     /// <summary>

@@ -119,13 +119,13 @@ public class UIGoldTweenView : UIView<UIGoldTweenView, UICtl_GoldTweenView>
         // The control point sits halfway along the line, moved 2 units left, which bends the path.
         paths[1] = direction * (distance  * 0.5f) + startPos + Vector3.left*2;
 
-        float _maxNumber = _Smooth;
+        float maxNumber = _Smooth;
 
         List<Vector3> points = new List<Vector3>();
         //贝塞尔飘动计算
         for (int i = 0; i <= _Smooth; i++)
         {
-            points.Add(GetBezierPath(paths, i, _maxNumber)[0]);
+            points.Add(GetBezierPath(paths, i, maxNumber)[0]);
         }
         #endregion
 

@@ -12,8 +12,8 @@ public class UIItemGoldtween : UIMultiplexItemBase<GoldTweenData>
         transform.gameObject.SetActive(false);
         transform.position = ItemData.Path[0];
         // A random tilt of 0–179° so the coins don't all look the same.
-        int delay = UnityEngine.Random.Range(0, 180);
-        transform.localEulerAngles = new Vector3(0, 0, delay);
+        int angle = UnityEngine.Random.Range(0, 180);
+        transform.localEulerAngles = new Vector3(0, 0, angle);
         
         transform.
             DOPath(ItemData.Path, 0.15f, PathType.Linear, PathMode.Full3D, 10, null).
