@@ -10,7 +10,7 @@ public class FillWordItem : MonoBehaviour
     private void OnEnable()
     {
         // The word stays hidden each time the item is enabled until DoFillWord sets it.
-        lblWord.transform.gameObject.SetActive(false);
+        lblWord.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -20,7 +20,7 @@ public class FillWordItem : MonoBehaviour
     {
         lblWord.text = word;
         lblWord.transform.localScale = Vector3.zero;
-        lblWord.transform.gameObject.SetActive(true);
+        lblWord.gameObject.SetActive(true);
         lblWord.transform.DOScale(1,0.35f).SetEase(Ease.InBack);
     }
 }

@@ -89,7 +89,7 @@ public class GameManager : SingletonMono<GameManager>
         // Player and game data must exist before the main view opens, since that view may read
         // them.
         PlayerInfo = PlayerInfo.Init();
-        GameData = global::GameData.Init();
+        GameData = GameData.Init();
 
       
         SoundManager.getInstance.Init();
@@ -127,7 +127,7 @@ public class GameManager : SingletonMono<GameManager>
     {
         // State goes to Ready before the old level is released, so listeners see Ready while the
         // previous level still exists.
-        ChangeGameState(global::GameState.Ready);
+        ChangeGameState(GameState.Ready);
         SetCinemachineVirtual(false);
 
         // Clears the room, the current level and the word list before a fresh room is built.
@@ -179,7 +179,7 @@ public class GameManager : SingletonMono<GameManager>
     {
         // Set before the state change so Result listeners can read whether the level was won.
         IsLevelComplete = isComplete;
-        ChangeGameState(global::GameState.Result);
+        ChangeGameState(GameState.Result);
 
         if (isComplete)
         {
@@ -226,7 +226,7 @@ public class GameManager : SingletonMono<GameManager>
         
         // Only Gameing starts the actor and shows the nearest obstacle's word; other states change
         // no actor here.
-        if (gameState == global::GameState.Gameing)
+        if (gameState == GameState.Gameing)
         {
             LevelManager.Instance.CurLevelItem.ActorComponent.GetActorComponent<Cmp_Animation>().PlayAnimation("HumanoidIdle");
             LevelManager.Instance.CurLevelItem.ActorComponent.GetActorComponent<FSM_Actor>()

@@ -11,6 +11,6 @@ public class HitBackState : StateBase<HitBackState>
     public override void OnEnter(IFSM_Actor fsmActor, bool isLoop = true, float time = 0)
     {
         base.OnEnter(fsmActor, isLoop, time);
-        ((FSM_Actor)fsmActor).ActorComponent.GetActorComponent<Cmp_Animation>().SetAnimationVariable(AnimationVariable.HitBack);
+        _fsmActor.ActorComponent.GetActorComponent<Cmp_Animation>().SetAnimationVariable(AnimationVariable.HitBack);
     }
 }

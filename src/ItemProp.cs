@@ -48,7 +48,7 @@ public class ItemProp : UIItemBase
 	public void RefreshNum()
     {
 		 // Reads the stored count and pushes it through the same handler so labels update.
-		 propNum = SingletonMono<GameManager>.Instance.PlayerInfo.GetResNum(PropType.Item, propId);;
+		 propNum = SingletonMono<GameManager>.Instance.PlayerInfo.GetResNum(PropType.Item, propId);
         EventManagerOnActionOnResNumChanged(PropType.Item, propId, propNum);
 	}
 

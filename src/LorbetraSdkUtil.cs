@@ -145,7 +145,7 @@ public class LorbetraSdkUtil : MonoBehaviour
                 AndroidJavaObject map = jo.Call<AndroidJavaObject>("unityLogEventMap");
                 foreach(KeyValuePair<string, string> keyValuePair in dic) {
                     map.Call("put", keyValuePair.Key, keyValuePair.Value);
-                };
+                }
                 
                 jo.Call("unityLogEvent", key, map);
             }

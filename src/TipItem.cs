@@ -13,7 +13,7 @@ public class TipItem : MonoBehaviour
 
     public async void ShowTip(string text, TipType type)
     {
-        transform.transform.localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
         transform.DOScale(1, 0.3f);
         lblText.text = text;
         switch (type)

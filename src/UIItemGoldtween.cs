@@ -9,7 +9,7 @@ public class UIItemGoldtween : UIMultiplexItemBase<GoldTweenData>
     protected override async void OnRefresh()
     {
         // Hidden until the first waypoint so delayed coins do not appear early at the start point.
-        transform.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         transform.position = ItemData.Path[0];
         // A random tilt of 0–179° so the coins don't all look the same.
         int angle = UnityEngine.Random.Range(0, 180);
@@ -21,7 +21,7 @@ public class UIItemGoldtween : UIMultiplexItemBase<GoldTweenData>
             OnWaypointChange(index =>
             {
                 if (index == 0)
-                    transform.gameObject.SetActive(true);
+                    gameObject.SetActive(true);
             }).
             OnComplete(() =>
             {

@@ -11,7 +11,7 @@ public class UIStateBehaviorEvent :StateMachineBehaviour
     /// </summary>
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        base.OnStateEnter(animator, stateInfo, layerIndex);
+        base.OnStateExit(animator, stateInfo, layerIndex);
         ExitEvent?.Invoke(stateInfo);
     }
 
