@@ -19,7 +19,7 @@ public class Obs_Springback : ObsBase
             SingleBase<SoundManager>.getInstance.PlaySound(SoundName.Hit);
             // The Time.time >= 10 guard means a hit in the first ten seconds never ends the game.
             // For example, hits at 30 s and 38 s end it, while hits at 30 s and 41 s do not.
-            if (Time.time >= 10 && Time.time - actor.LastHitBackTime <= 10)
+            if (Time.time >= 10 && Time.time - actor.LastHitBackTime <= GameConfig.NotToleranceFillWordFailDieDuration)
             {
                 SingletonMono<GameManager>.Instance.EndGame(false);
                 return;

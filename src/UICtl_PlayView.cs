@@ -132,7 +132,7 @@ public class UICtl_PlayView : UIControllerBase<UIPlayView>
     {
         // Allows at most one fill every 0.5 s of scaled time; a passing check also restarts the
         // window.
-        if (Time.time - lastFillWordTime >= 0.5f)
+        if (Time.time - lastFillWordTime >= GameConfig.FillWordIntervalTime)
         {
             lastFillWordTime = Time.time;
             return true;
