@@ -4,7 +4,7 @@ using LocalModels.Bean;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Rules the jobs rest on, called directly.</summary>
+/// <summary>Rules the played runs rest on, called directly.</summary>
 public class RuleTests
 {
     [Fact]

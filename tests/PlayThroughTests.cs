@@ -2,8 +2,8 @@ using System.Linq;
 using Xunit;
 using static PlayerSession;
 
-/// <summary>Each job of the game, played through the Player as a player plays it.</summary>
-public class JobTests
+/// <summary>Each thing the game does, played through the Player as a player plays it.</summary>
+public class PlayThroughTests
 {
     [Fact]
     public void StartShowsTheMenuWithTheLevelBuiltBehindIt()
